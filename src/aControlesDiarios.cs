@@ -204,7 +204,6 @@ namespace GeneXus.Programs {
 				AV17MailMensaje = new SdtMailMensaje(context);
 				// All per-company state is cleared here, so messages, recipients and counters from
 				// the previous company never reach this one.
-				AV9caeDiasVenc = 0;
 				AV10caeNumeradoresPendientes = 0;
 				AV18destinatario = "";
 				AV20destinatario2 = "";
@@ -468,12 +467,13 @@ namespace GeneXus.Programs {
 				// With UNICOMAIL other than 1, the loop below queues one message per entry per
 				// recipient, starting at index 1. With UNICOMAIL 1, all entries are joined into
 				// one body and the loop starts at Count, so it runs a single pass. For example,
-				// with 3 entries it runs once at index 3 and the body holds all three lines.
+				// with 3 entries it runs once at index 3 and the body holds all three lines. With
+				// no entry it starts at 1 and runs no pass.
 				AV25MensajeDesde = 1;
 				if ( AV27unicoMail == 1 )
 				{
 					AV24mensajeConcatenado = "";
-					AV25MensajeDesde = (short)(AV11mensaje.Count);
+					AV25MensajeDesde = (short)(Math.Max( 1, AV11mensaje.Count));
 					AV16i = 1;
 					while ( AV16i <= AV11mensaje.Count )
 					{
@@ -921,6 +921,123 @@ namespace GeneXus.Programs {
 		[ObjectCollection(ItemType=typeof( string ))]
 		private IGxCollection AV12asunto ;
 		private SdtMailMensaje AV17MailMensaje ;
+	}
+
+	/// <summary>
+	/// The statements of acontrolesdiarios, by number, and the copying of each row's columns into the
+	/// buffers that initialize binds.
+	/// </summary>
+	public class acontrolesdiarios__default : IDataStoreHelper
+	{
+		public Cursor[] getCursors( )
+		{
+			return new Cursor[] {
+				new Cursor("INSERT INTO Parametros(ParametroCode, ParametroValor) VALUES($1, $2)", false)
+				,new Cursor("INSERT INTO Parametros(ParametroCode, ParametroValor) VALUES($1, $2)", false)
+				,new Cursor("INSERT INTO Parametros(ParametroCode, ParametroValor) VALUES($1, $2)", false)
+				,new Cursor("INSERT INTO Parametros(ParametroCode, ParametroValor) VALUES($1, $2)", false)
+				,new Cursor("SELECT EmpresaId, EmpresaRazonSocial, EmpresaCorreo FROM Empresa ORDER BY EmpresaId", true)
+				,new Cursor("SELECT EmpresaId, CAEProximoVencimiento, CAEFVD, CAETCFE, CAERucE, CAESerie, CAEDNro FROM CAES WHERE EmpresaId = $1 AND CAEProximoVencimiento = 0 AND CAEFVD <= $3::date + $2 ORDER BY EmpresaId, CAERucE, CAETCFE, CAESerie, CAEDNro", true)
+				,new Cursor("UPDATE CAES SET CAEProximoVencimiento=$1 WHERE EmpresaId = $2 AND CAERucE = $3 AND CAETCFE = $4 AND CAESerie = $5 AND CAEDNro = $6", false)
+				,new Cursor("SELECT EmpresaId, CAEFVD, CAEProximoVencimiento, CAERucE, CAETCFE, CAESerie, CAEDNro FROM CAES WHERE EmpresaId = $1 ORDER BY EmpresaId, CAERucE, CAETCFE, CAESerie, CAEDNro", true)
+				,new Cursor("SELECT EmpresaId, CAEFinalizandoNumerador, CAEEstado, CAETCFE, CAEUAS, CAEHNro, CAERucE, CAESerie, CAEDNro FROM CAES WHERE EmpresaId = $1 AND CAEEstado = 'A' ORDER BY EmpresaId, CAERucE, CAETCFE, CAESerie, CAEDNro", true)
+				,new Cursor("UPDATE CAES SET CAEFinalizandoNumerador=$1 WHERE EmpresaId = $2 AND CAERucE = $3 AND CAETCFE = $4 AND CAESerie = $5 AND CAEDNro = $6", false)
+				,new Cursor("SELECT EmpresaId, CertificadoFechaFin, CertificadoActivo, CertificadoThumbPrint, CertificadoSubject FROM Certificado WHERE EmpresaId = $1 AND CertificadoActivo = 1 AND CertificadoFechaFin <= $2::date + 30 ORDER BY EmpresaId, CertificadoThumbPrint", true)
+				,new Cursor("SELECT EmpresaId, FEFacturaSincronizada, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = $1 AND FEFechaAlta < $2::date AND (FEFacturaSincronizada = 0 OR FEFacturaSincronizada IS NULL) ORDER BY EmpresaId, FEFechaAlta, FECabId", true)
+				,new Cursor("SELECT EmpresaId, FECabEstadoFactura, FEFinInterfase, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = $1 AND FEFechaAlta < $2::date AND FECabEstadoFactura = 'BE' AND (FEFinInterfase IS NULL OR FEFinInterfase <> 'E') ORDER BY EmpresaId, FEFechaAlta, FECabId", true)
+				,new Cursor("UPDATE FEFactura SET FEFinInterfase=$1 WHERE EmpresaId = $2 AND FEFechaAlta = $3::date AND FECabId = $4", false, 0)
+				,new Cursor("SELECT EmpresaId, FECabEstadoFactura, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = $1 AND FEFechaAlta < $2::date AND FECabEstadoFactura = 'BS' ORDER BY EmpresaId, FEFechaAlta, FECabId", true)
+				,new Cursor("SELECT EmpresaId, FECabEstadoFactura, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = $1 AND FEFechaAlta < $2::date AND FECabEstadoFactura = 'EF' ORDER BY EmpresaId, FEFechaAlta, FECabId", true)
+				,new Cursor("SELECT EmpresaId, MailMensajeProcesado, MailMensajeEntradaSalida, MailMensajeErrorBool, MailMensajeId FROM MailMensaje WHERE EmpresaId = $1 AND MailMensajeEntradaSalida = 'S' AND MailMensajeProcesado = 0 ORDER BY EmpresaId, MailMensajeId", true)
+			};
+		}
+
+		public void getResults( int cursor, FieldGetter rslt, Object[] buf )
+		{
+			switch ( cursor )
+			{
+				case 4 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((string[]) buf[1])[0] = rslt.getString(1) ;
+					((string[]) buf[2])[0] = rslt.getString(2) ;
+					return;
+				case 5 :
+				case 7 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					if ( cursor == 5 )
+					{
+						((short[]) buf[1])[0] = rslt.getShort(1) ;
+						((DateTime[]) buf[2])[0] = rslt.getDate(2) ;
+						((short[]) buf[3])[0] = rslt.getShort(3) ;
+						((long[]) buf[4])[0] = rslt.getLong(4) ;
+					}
+					else
+					{
+						((DateTime[]) buf[1])[0] = rslt.getDate(1) ;
+						((short[]) buf[2])[0] = rslt.getShort(2) ;
+						((long[]) buf[3])[0] = rslt.getLong(3) ;
+						((short[]) buf[4])[0] = rslt.getShort(4) ;
+					}
+					((string[]) buf[5])[0] = rslt.getString(5) ;
+					((int[]) buf[6])[0] = rslt.getInt(6) ;
+					return;
+				case 8 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((short[]) buf[1])[0] = rslt.getShort(1) ;
+					((string[]) buf[2])[0] = rslt.getString(2) ;
+					((short[]) buf[3])[0] = rslt.getShort(3) ;
+					((int[]) buf[4])[0] = rslt.getInt(4) ;
+					((int[]) buf[5])[0] = rslt.getInt(5) ;
+					((long[]) buf[6])[0] = rslt.getLong(6) ;
+					((string[]) buf[7])[0] = rslt.getString(7) ;
+					((int[]) buf[8])[0] = rslt.getInt(8) ;
+					return;
+				case 10 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((DateTime[]) buf[1])[0] = rslt.getDate(1) ;
+					((short[]) buf[2])[0] = rslt.getShort(2) ;
+					((string[]) buf[3])[0] = rslt.getString(3) ;
+					((string[]) buf[4])[0] = rslt.getString(4) ;
+					return;
+				case 11 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((short[]) buf[1])[0] = rslt.getShort(1) ;
+					((bool[]) buf[2])[0] = rslt.wasNull(1) ;
+					((DateTime[]) buf[3])[0] = rslt.getDate(2) ;
+					((bool[]) buf[4])[0] = rslt.wasNull(2) ;
+					((long[]) buf[5])[0] = rslt.getLong(3) ;
+					((DateTime[]) buf[6])[0] = rslt.getDate(4) ;
+					return;
+				case 12 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((string[]) buf[1])[0] = rslt.getString(1) ;
+					((bool[]) buf[2])[0] = rslt.wasNull(1) ;
+					((string[]) buf[3])[0] = rslt.getString(2) ;
+					((bool[]) buf[4])[0] = rslt.wasNull(2) ;
+					((DateTime[]) buf[5])[0] = rslt.getDate(3) ;
+					((bool[]) buf[6])[0] = rslt.wasNull(3) ;
+					((long[]) buf[7])[0] = rslt.getLong(4) ;
+					((DateTime[]) buf[8])[0] = rslt.getDate(5) ;
+					return;
+				case 14 :
+				case 15 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((string[]) buf[1])[0] = rslt.getString(1) ;
+					((bool[]) buf[2])[0] = rslt.wasNull(1) ;
+					((DateTime[]) buf[3])[0] = rslt.getDate(2) ;
+					((bool[]) buf[4])[0] = rslt.wasNull(2) ;
+					((long[]) buf[5])[0] = rslt.getLong(3) ;
+					((DateTime[]) buf[6])[0] = rslt.getDate(4) ;
+					return;
+				case 16 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((short[]) buf[1])[0] = rslt.getShort(1) ;
+					((string[]) buf[2])[0] = rslt.getString(2) ;
+					((short[]) buf[3])[0] = rslt.getShort(3) ;
+					((long[]) buf[4])[0] = rslt.getLong(4) ;
+					return;
+			}
+		}
 	}
 
 }
