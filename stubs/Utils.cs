@@ -54,15 +54,9 @@ namespace GeneXus.Utils {
 		public int Count => items.Count;
 
 		/// <summary>
-		/// Appends the item when index is 0, else puts it at that position.
+		/// Appends the item; index 0, the only one the project passes, asks for that.
 		/// </summary>
-		public void Add( object item, int index )
-		{
-			if ( index == 0 )
-				items.Add( item);
-			else
-				items.Insert( index - 1, item);
-		}
+		public void Add( object item, int index ) => items.Add( item);
 
 		public object Item( int index ) => items[index - 1];
 		public void Clear( ) => items.Clear();

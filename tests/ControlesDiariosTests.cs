@@ -29,7 +29,7 @@ namespace GeneXus.Programs.Tests {
 				Sql( "DELETE FROM " + table);
 			Sql( "INSERT INTO Empresa VALUES ($1, $2, $3)", 1L, "ACME SA", "acme@example.com");
 			Parm( "EMAIL_DESTINATARIO_AVISOS", "uno@example.com");
-			Sql( "INSERT INTO Parametros VALUES ($1, $2)", "ENVIA_CONTROLES_DIARIOS_SIEMPRE", "0");
+			Parametro( "ENVIA_CONTROLES_DIARIOS_SIEMPRE", "0");
 			File.Delete( "AControlesDiarios.log");
 		}
 
@@ -51,6 +51,8 @@ namespace GeneXus.Programs.Tests {
 			}
 			return rows;
 		}
+
+		static void Parametro( string code, string value ) => Sql( "INSERT INTO Parametros VALUES ($1, $2)", code, value);
 
 		static void Parm( string code, string value ) => Sql( "INSERT INTO EmpresaParametro VALUES (1, $1, $2)", code, value);
 
@@ -100,7 +102,7 @@ namespace GeneXus.Programs.Tests {
 		[Fact]
 		public void CaeExpiryFlagsTheCaesWithinCaeDiasVencOnce( )
 		{
-			Sql( "INSERT INTO Parametros VALUES ($1, $2)", "CAE_DIAS_VENC", "10");
+			Parametro( "CAE_DIAS_VENC", "10");
 			Cae( 101, 0, 5, "A");
 			Cae( 102, 0, 20, "A");
 			Assert.Equal( 0, Run());
@@ -113,7 +115,7 @@ namespace GeneXus.Programs.Tests {
 		public void CaeNumberingUsesTheCompanyThresholdElseTheGlobalOne( )
 		{
 			Parm( "CAE_NUM_FIN_111", "100");
-			Sql( "INSERT INTO Parametros VALUES ($1, $2)", "CAE_NUM_FIN", "50");
+			Parametro( "CAE_NUM_FIN", "50");
 			Cae( 111, 920, 100, "A");
 			Cae( 101, 960, 100, "A");
 			Cae( 102, 900, 100, "A");
@@ -145,7 +147,7 @@ namespace GeneXus.Programs.Tests {
 			Assert.Equal( new[] { "FACTURA CON FECABID =  : 2 DGI RECHAZO COMPROBANTE ", "FACTURA CON FECABID =  : 3 SE RECHAZO SOBRE POR PARTE DE DGI  ", "FACTURA CON FECABID =  : 4 SE GENERO ERROR AL FIRMAR " }, Mails().Select( m => m.Split( '|')[2]));
 			Assert.Equal( "E", Sql( "SELECT FEFinInterfase FROM FEFactura WHERE FECabId = 2")[0][0]);
 			Sql( "DELETE FROM MailMensaje");
-			Sql( "INSERT INTO Parametros VALUES ($1, $2)", "SINCRONIZARFACTURAS", "1");
+			Parametro( "SINCRONIZARFACTURAS", "1");
 			Assert.Equal( 0, Run());
 			Assert.Equal( new[] { "FACTURA CON FECABID =  : 1 NO FUE SINCRONIZADA ", "FACTURA CON FECABID =  : 3 SE RECHAZO SOBRE POR PARTE DE DGI  ", "FACTURA CON FECABID =  : 4 SE GENERO ERROR AL FIRMAR " }, Mails().Select( m => m.Split( '|')[2]));
 		}
@@ -161,7 +163,7 @@ namespace GeneXus.Programs.Tests {
 			Assert.Equal( new[] { "uno@example.com|" + subject + "|VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=UNO", "tres@example.com|" + subject + "|VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=UNO", "uno@example.com|" + subject + "|VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=DOS", "tres@example.com|" + subject + "|VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=DOS" }, Mails());
 			Assert.Equal( new[] { 1L, 2L, 3L, 4L }, Sql( "SELECT MailMensajeId FROM MailMensaje ORDER BY 1").Select( r => (long)r[0]));
 			Sql( "DELETE FROM MailMensaje");
-			Sql( "INSERT INTO Parametros VALUES ($1, $2)", "UNICOMAIL", "1");
+			Parametro( "UNICOMAIL", "1");
 			Assert.Equal( 0, Run());
 			string body = "VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=UNO" + Environment.NewLine + "VERIFIQUE VENCIMIENTO DE CERTIFICADOS,  CERTIFICADO : CN=DOS" + Environment.NewLine;
 			Assert.Equal( new[] { "uno@example.com|Advertencias o Errores Varios - Facturación Electrónica|" + body, "tres@example.com|" + subject + "|" + body }, Mails());
@@ -187,7 +189,7 @@ namespace GeneXus.Programs.Tests {
 				Parm( "SMTP_HOST", "localhost");
 				Parm( "SMTP_PORT", port.ToString());
 				Parm( "SMTP_USER", "avisos@example.com");
-				Sql( "INSERT INTO Parametros VALUES ($1, $2)", "MAILS SIN PROCESAR. INFORMA DESDE", "3");
+				Parametro( "MAILS SIN PROCESAR. INFORMA DESDE", "3");
 				for ( int id = 1; id <= 4; id++ )
 					Sql( "INSERT INTO MailMensaje VALUES (1, $1, 'a', 'b', now(), now(), 'S', 0, 's', 'b', 'u', 'e', $2)", (long)id, (short)(id == 1 ? 1 : 0));
 				Assert.Equal( 0, Run());
