@@ -962,22 +962,20 @@ namespace GeneXus.Programs {
 					((string[]) buf[2])[0] = rslt.getString(2) ;
 					return;
 				case 5 :
+					((long[]) buf[0])[0] = rslt.getLong(0) ;
+					((short[]) buf[1])[0] = rslt.getShort(1) ;
+					((DateTime[]) buf[2])[0] = rslt.getDate(2) ;
+					((short[]) buf[3])[0] = rslt.getShort(3) ;
+					((long[]) buf[4])[0] = rslt.getLong(4) ;
+					((string[]) buf[5])[0] = rslt.getString(5) ;
+					((int[]) buf[6])[0] = rslt.getInt(6) ;
+					return;
 				case 7 :
 					((long[]) buf[0])[0] = rslt.getLong(0) ;
-					if ( cursor == 5 )
-					{
-						((short[]) buf[1])[0] = rslt.getShort(1) ;
-						((DateTime[]) buf[2])[0] = rslt.getDate(2) ;
-						((short[]) buf[3])[0] = rslt.getShort(3) ;
-						((long[]) buf[4])[0] = rslt.getLong(4) ;
-					}
-					else
-					{
-						((DateTime[]) buf[1])[0] = rslt.getDate(1) ;
-						((short[]) buf[2])[0] = rslt.getShort(2) ;
-						((long[]) buf[3])[0] = rslt.getLong(3) ;
-						((short[]) buf[4])[0] = rslt.getShort(4) ;
-					}
+					((DateTime[]) buf[1])[0] = rslt.getDate(1) ;
+					((short[]) buf[2])[0] = rslt.getShort(2) ;
+					((long[]) buf[3])[0] = rslt.getLong(3) ;
+					((short[]) buf[4])[0] = rslt.getShort(4) ;
 					((string[]) buf[5])[0] = rslt.getString(5) ;
 					((int[]) buf[6])[0] = rslt.getInt(6) ;
 					return;
