@@ -238,8 +238,8 @@ namespace GeneXus.Programs {
 					// Each matching CAE is marked with 1 and written back through statement 6,
 					// keyed by company, RUC, CFE type, series and starting number.
 					A335CAEProximoVencimiento = 1;
-					AV11mensaje.Add("VERIFIQUE VENCIMIENTOS DE CAES Y DE SER NECESARIO SOLICITE NUEVO CAE,  TIPO DE CFE : " + StringUtil.Str( (decimal)(A142CAETCFE), 3, 0), 0);
-					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". SE APROXIMA VENCIMIENTO DE CAE,  TIPO DE CFE : " + StringUtil.Str( (decimal)(A142CAETCFE), 3, 0), 0);
+					AV11mensaje.Add("VERIFIQUE VENCIMIENTOS DE CAES Y DE SER NECESARIO SOLICITE NUEVO CAE,  TIPO DE CFE : " + StringUtil.Str( A142CAETCFE, 3, 0), 0);
+					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". SE APROXIMA VENCIMIENTO DE CAE,  TIPO DE CFE : " + StringUtil.Str( A142CAETCFE, 3, 0), 0);
 					pr_default.execute(6, new Object[] {A335CAEProximoVencimiento, A1EmpresaId, A141CAERucE, A142CAETCFE, A143CAESerie, A144CAEDNro});
 					pr_default.close(6);
 					dsDefault.SmartCacheProvider.SetUpdated("CAES");
@@ -259,7 +259,7 @@ namespace GeneXus.Programs {
 						A143CAESerie = P00319_A143CAESerie[0];
 						A144CAEDNro = P00319_A144CAEDNro[0];
 						new prcdebugfile(context ).execute( AV40Pgmname, context.localUtil.DToC( A148CAEFVD, 2, "/")) ;
-						new prcdebugfile(context ).execute( AV40Pgmname, StringUtil.Str( (decimal)(A335CAEProximoVencimiento), 1, 0)) ;
+						new prcdebugfile(context ).execute( AV40Pgmname, StringUtil.Str( A335CAEProximoVencimiento, 1, 0)) ;
 						pr_default.readNext(7);
 					}
 					pr_default.close(7);
@@ -278,7 +278,7 @@ namespace GeneXus.Programs {
 					// The company parameter name carries the CFE type, so type 111 looks up
 					// "CAE_NUM_FIN_111". A value that parses as 0 falls back to the global
 					// CAE_NUM_FIN. The result is truncated to short.
-					AV28STR = "CAE_NUM_FIN_" + StringUtil.Trim( StringUtil.Str( (decimal)(A142CAETCFE), 10, 0));
+					AV28STR = "CAE_NUM_FIN_" + StringUtil.Trim( StringUtil.Str( A142CAETCFE, 10, 0));
 					new prcgetempresaparm(context ).execute( A1EmpresaId, AV28STR, out  AV8ParametroValor) ;
 					AV10caeNumeradoresPendientes = (short)(NumberUtil.Val( AV8ParametroValor, "."));
 					if ( AV10caeNumeradoresPendientes == 0 )
@@ -293,8 +293,8 @@ namespace GeneXus.Programs {
 					if ( ( A145CAEHNro <= A149CAEUAS + AV10caeNumeradoresPendientes ) )
 					{
 						A336CAEFinalizandoNumerador = 1;
-						AV11mensaje.Add("VERIFIQUE NUMERADORES DE CAES Y DE SER NECESARIO SOLICITE NUEVO CAE,  TIPO DE CFE : " + StringUtil.Str( (decimal)(A142CAETCFE), 3, 0), 0);
-						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". SE AGOTAN NUMERADORES DE CAE,  TIPO DE CFE : " + StringUtil.Str( (decimal)(A142CAETCFE), 3, 0), 0);
+						AV11mensaje.Add("VERIFIQUE NUMERADORES DE CAES Y DE SER NECESARIO SOLICITE NUEVO CAE,  TIPO DE CFE : " + StringUtil.Str( A142CAETCFE, 3, 0), 0);
+						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". SE AGOTAN NUMERADORES DE CAE,  TIPO DE CFE : " + StringUtil.Str( A142CAETCFE, 3, 0), 0);
 					}
 					// Runs for every row read, not only flagged ones. Unflagged rows write back
 					// the A336CAEFinalizandoNumerador value just read from the cursor, so they are
@@ -333,8 +333,8 @@ namespace GeneXus.Programs {
 						n102FECabTmstFirma = P003113_n102FECabTmstFirma[0];
 						A3FECabId = P003113_A3FECabId[0];
 						A2FEFechaAlta = P003113_A2FEFechaAlta[0];
-						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " NO FUE SINCRONIZADA ", 0);
-						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " NO FUE SINCRONIZADA", 0);
+						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " NO FUE SINCRONIZADA ", 0);
+						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " NO FUE SINCRONIZADA", 0);
 						pr_default.readNext(11);
 					}
 					pr_default.close(11);
@@ -350,8 +350,8 @@ namespace GeneXus.Programs {
 					n102FECabTmstFirma = P003114_n102FECabTmstFirma[0];
 					A3FECabId = P003114_A3FECabId[0];
 					A2FEFechaAlta = P003114_A2FEFechaAlta[0];
-					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
-					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " DGI RECHAZO COMPROBANTE.", 0);
+					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
+					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " DGI RECHAZO COMPROBANTE.", 0);
 					// The null indicator is cleared so the write stores "E" rather than a null.
 					// The row is keyed by company, A2FEFechaAlta and A3FECabId.
 					A344FEFinInterfase = "E";
@@ -371,8 +371,8 @@ namespace GeneXus.Programs {
 					n102FECabTmstFirma = P003116_n102FECabTmstFirma[0];
 					A3FECabId = P003116_A3FECabId[0];
 					A2FEFechaAlta = P003116_A2FEFechaAlta[0];
-					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
-					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
 					pr_default.readNext(14);
 				}
 				pr_default.close(14);
@@ -385,8 +385,8 @@ namespace GeneXus.Programs {
 					n102FECabTmstFirma = P003117_n102FECabTmstFirma[0];
 					A3FECabId = P003117_A3FECabId[0];
 					A2FEFechaAlta = P003117_A2FEFechaAlta[0];
-					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
-					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
+					AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
+					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
 					pr_default.readNext(15);
 				}
 				pr_default.close(15);
@@ -403,9 +403,9 @@ namespace GeneXus.Programs {
 					// never exceeds AV33contarmails.
 					if ( A326MailMensajeErrorBool == 1 )
 					{
-						AV34contarmailserror = (int)(AV34contarmailserror+1);
+						AV34contarmailserror = AV34contarmailserror+1;
 					}
-					AV33contarmails = (int)(AV33contarmails+1);
+					AV33contarmails = AV33contarmails+1;
 					pr_default.readNext(16);
 				}
 				pr_default.close(16);
@@ -415,14 +415,14 @@ namespace GeneXus.Programs {
 				// With 60, as stored at the start, 61 pending mails trigger the warning and 60 do
 				// not. This warning goes out directly to each non-blank recipient, separately from
 				// the queued messages below.
-				if ( Convert.ToDecimal( AV33contarmails) > NumberUtil.Val( AV32cantmailsinprocesar, "."))
+				if ( AV33contarmails > NumberUtil.Val( AV32cantmailsinprocesar, "."))
 				{
 					AV35EnviarMailDirecto = "S";
 					new prcgetempresaparm(context ).execute( A1EmpresaId, "EMAIL_DESTINATARIO_AVISOS", out  AV18destinatario) ;
 					new prcgetempresaparm(context ).execute( A1EmpresaId, "EMAIL_DESTINATARIO_AVISOS_2", out  AV20destinatario2) ;
 					new prcgetempresaparm(context ).execute( A1EmpresaId, "EMAIL_DESTINATARIO_AVISOS_3", out  AV23destinatario3) ;
 					AV30asuntoX = "Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". Bandeja de Salida con mas de " + StringUtil.Trim( AV32cantmailsinprocesar) + " sin enviar";
-					AV31body = "En la bandeja de salida hay " + StringUtil.Trim( StringUtil.Str( (decimal)(AV33contarmails), 10, 0)) + " mails sin enviar. Por favor revisar los motivos." + StringUtil.NewLine() + "de esos mails hay " + StringUtil.Trim( StringUtil.Str( (decimal)(AV34contarmailserror), 10, 0)) + " mails con ERROR." + StringUtil.NewLine();
+					AV31body = "En la bandeja de salida hay " + StringUtil.Trim( StringUtil.Str( AV33contarmails, 10, 0)) + " mails sin enviar. Por favor revisar los motivos." + StringUtil.NewLine() + "de esos mails hay " + StringUtil.Trim( StringUtil.Str( AV34contarmailserror, 10, 0)) + " mails con ERROR." + StringUtil.NewLine();
 					if ( StringUtil.StrCmp(StringUtil.Trim( AV18destinatario), "") != 0 )
 					{
 						// Reset to 1 before each call because it is passed by ref, and whatever
@@ -450,9 +450,9 @@ namespace GeneXus.Programs {
 				new prcgetparm(context ).execute( "ENVIA_CONTROLES_DIARIOS_SIEMPRE", out  AV36EnviaSiempre) ;
 				// When the stored ENVIA_CONTROLES_DIARIOS_SIEMPRE value parses to 1, this entry is
 				// added for every company, even when the control text is blank.
-				if ( ( StringUtil.StrCmp(StringUtil.Trim( AV29varcharControl), "") != 0 ) || ( NumberUtil.Val( AV36EnviaSiempre, ".") == Convert.ToDecimal( 1 )) )
+				if ( ( StringUtil.StrCmp(StringUtil.Trim( AV29varcharControl), "") != 0 ) || ( NumberUtil.Val( AV36EnviaSiempre, ".") == 1) )
 				{
-					AV11mensaje.Add((string)(AV29varcharControl), 0);
+					AV11mensaje.Add(AV29varcharControl, 0);
 					AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". CHEQUEO DE REPORTES DIARIOS DE LOS ULTIMOS 365 DIAS. SOLO INFORMA IRREGULARIDADES", 0);
 				}
 				AV19EmpresaCorreo = A174EmpresaCorreo;
@@ -478,7 +478,7 @@ namespace GeneXus.Programs {
 					while ( AV16i <= AV11mensaje.Count )
 					{
 						AV24mensajeConcatenado = AV24mensajeConcatenado + ((string)AV11mensaje.Item(AV16i)) + StringUtil.NewLine();
-						new prcdebugfile(context ).execute( AV40Pgmname, "agregando mensajes " + StringUtil.Str( (decimal)(AV16i), 4, 0)) ;
+						new prcdebugfile(context ).execute( AV40Pgmname, "agregando mensajes " + StringUtil.Str( AV16i, 4, 0)) ;
 						AV16i = (short)(AV16i+1);
 					}
 				}
@@ -490,7 +490,7 @@ namespace GeneXus.Programs {
 				// 1 to Count.
 				while ( AV16i <= AV11mensaje.Count )
 				{
-					new prcdebugfile(context ).execute( AV40Pgmname, StringUtil.Str( (decimal)(AV16i), 4, 0)) ;
+					new prcdebugfile(context ).execute( AV40Pgmname, StringUtil.Str( AV16i, 4, 0)) ;
 					new prcdebugfile(context ).execute( AV40Pgmname, ((string)AV11mensaje.Item(AV16i))) ;
 					AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
 					GXt_int2 = 0;
@@ -638,7 +638,7 @@ namespace GeneXus.Programs {
 			AV23destinatario3 = "";
 			AV19EmpresaCorreo = "";
 			AV24mensajeConcatenado = "";
-			AV22ResumenPendienteFecha = (DateTime)(DateTime.MinValue);
+			AV22ResumenPendienteFecha = DateTime.MinValue;
 			AV28STR = "";
 			AV29varcharControl = "";
 			Gx_date = DateTime.MinValue;
@@ -683,7 +683,7 @@ namespace GeneXus.Programs {
 			P003113_n102FECabTmstFirma = new bool[] {false} ;
 			P003113_A3FECabId = new long[1] ;
 			P003113_A2FEFechaAlta = new DateTime[] {DateTime.MinValue} ;
-			A102FECabTmstFirma = (DateTime)(DateTime.MinValue);
+			A102FECabTmstFirma = DateTime.MinValue;
 			A2FEFechaAlta = DateTime.MinValue;
 			P003114_A1EmpresaId = new long[1] ;
 			P003114_A103FECabEstadoFactura = new string[] {""} ;

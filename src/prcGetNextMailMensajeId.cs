@@ -25,7 +25,7 @@ namespace GeneXus.Programs {
 		void executePrivate( )
 		{
 			pr_default.execute(0, new Object[] {AV8EmpresaId});
-			AV9MailMensajeId = (long)(P00032_A282MailMensajeId[0]+1);
+			AV9MailMensajeId = P00032_A282MailMensajeId[0]+1;
 			pr_default.close(0);
 		}
 
