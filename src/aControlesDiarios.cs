@@ -493,7 +493,6 @@ namespace GeneXus.Programs {
 					new prcdebugfile(context ).execute( AV40Pgmname, StringUtil.Str( AV16i, 4, 0)) ;
 					new prcdebugfile(context ).execute( AV40Pgmname, ((string)AV11mensaje.Item(AV16i))) ;
 					AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-					GXt_int2 = 0;
 					// AV17MailMensaje is reused for up to three saves per entry. Each save needs
 					// its own id from prcgetnextmailmensajeid, and every field is set again before
 					// each Save, so nothing carries over from the previous recipient.
@@ -535,7 +534,6 @@ namespace GeneXus.Programs {
 					if ( StringUtil.StrCmp(StringUtil.Trim( AV20destinatario2), "") != 0 )
 					{
 						AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-						GXt_int2 = 0;
 						new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int2) ;
 						AV17MailMensaje.gxTpr_Mailmensajeid = GXt_int2;
 						AV17MailMensaje.gxTpr_Mailmensajefrom = AV19EmpresaCorreo;
@@ -561,7 +559,6 @@ namespace GeneXus.Programs {
 					if ( StringUtil.StrCmp(StringUtil.Trim( AV23destinatario3), "") != 0 )
 					{
 						AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-						GXt_int2 = 0;
 						new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int2) ;
 						AV17MailMensaje.gxTpr_Mailmensajeid = GXt_int2;
 						AV17MailMensaje.gxTpr_Mailmensajefrom = AV19EmpresaCorreo;
@@ -775,9 +772,6 @@ namespace GeneXus.Programs {
 			);
 			// Gx_date is fixed once per run, so every date-filtered query uses the same day even
 			// if the run crosses midnight.
-			Gx_date = DateTimeUtil.Today( context);
-			AV40Pgmname = "AControlesDiarios";
-			/* GeneXus formulas. */
 			Gx_date = DateTimeUtil.Today( context);
 			AV40Pgmname = "AControlesDiarios";
 			context.Gx_err = 0;
