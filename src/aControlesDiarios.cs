@@ -457,7 +457,7 @@ namespace GeneXus.Programs {
 				}
 				AV19EmpresaCorreo = A174EmpresaCorreo;
 				new prcdebugfile(context ).execute( AV40Pgmname, "Recorriendo") ;
-				// Recipients are read again here because the reads at 364 only happen when the
+				// Recipients are read again here because the reads above only happen when the
 				// backlog threshold is exceeded.
 				new prcgetempresaparm(context ).execute( A1EmpresaId, "EMAIL_DESTINATARIO_AVISOS", out  AV18destinatario) ;
 				new prcgetempresaparm(context ).execute( A1EmpresaId, "EMAIL_DESTINATARIO_AVISOS_2", out  AV20destinatario2) ;
