@@ -620,7 +620,6 @@ namespace GeneXus.Programs {
 			Gx_emsg = "";
 			AV8ParametroValor = "";
 			AV40Pgmname = "";
-			scmdbuf = "";
 			P00316_A1EmpresaId = new long[1] ;
 			P00316_A170EmpresaRazonSocial = new string[] {""} ;
 			P00316_A174EmpresaCorreo = new string[] {""} ;
@@ -793,7 +792,6 @@ namespace GeneXus.Programs {
 		private short A288MailMensajeProcesado ;
 		private short A326MailMensajeErrorBool ;
 		private short GXt_int1 ;
-		private int GX_INS21 ;
 		private int A144CAEDNro ;
 		private int A149CAEUAS ;
 		private int A145CAEHNro ;
@@ -806,7 +804,6 @@ namespace GeneXus.Programs {
 		private long GXt_int2 ;
 		private string Gx_emsg ;
 		private string AV40Pgmname ;
-		private string scmdbuf ;
 		private string AV28STR ;
 		private string A103FECabEstadoFactura ;
 		private string A344FEFinInterfase ;
